@@ -75,6 +75,15 @@ namespace melrito
         /// This is a multiplier on ObjectDistance. Starts at 0.0.
         /// </summary>
         private Double m_connectedComponentDistance = 0;
+
+        /// <summary>
+        /// Runs the circular layout with this style's parameters.
+        /// </summary>
+        protected override int _layout(CGraph graph) // virtual
+        {
+            Module1.initLayout();
+            return Module1._circular(graph, this);
+        }
     };
 
 
@@ -149,6 +158,15 @@ namespace melrito
             /// A value of 0 or below means the engine chooses the iteration count.
             /// </summary>
             private int m_qualityCrossMin;
+
+            /// <summary>
+            /// Runs the orthogonal layout with this style's parameters.
+            /// </summary>
+            protected override int _layout(CGraph graph) // virtual
+            {
+                Module1.initLayout();
+                return Module1._orthogonal(graph, this, -1);
+            }
         };
 
  }

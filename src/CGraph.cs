@@ -524,6 +524,34 @@ public partial class CGraph
     }
 
     /// <summary>
+    /// Returns the number of nodes.
+    /// </summary>
+    public unsafe int NumberOfNodes
+    {
+        get
+        {
+            Module1.objAccess = true;
+            void* helper = obj();
+            Module1.objAccess = false;
+            return Module1._numberOfNodes((helperBase*)helper);
+        }
+    }
+
+    /// <summary>
+    /// Returns the number of edges.
+    /// </summary>
+    public unsafe int NumberOfEdges
+    {
+        get
+        {
+            Module1.objAccess = true;
+            void* helper = obj();
+            Module1.objAccess = false;
+            return Module1._numberOfEdges((helperBase*)helper);
+        }
+    }
+
+    /// <summary>
     /// Scales the current layout to a rectangle.
     /// 
     /// If this function is not invoked. You must ensure that the graph only has positive
@@ -535,6 +563,19 @@ public partial class CGraph
         // Forwards to the overload with true as the second argument.
         scaleToRect(rect, true);
         return;
+    }
+
+    /// <summary>
+    /// Scales the current layout to a rectangle.
+    /// </summary>
+    /// <param name="rect">New coordinate system of the next layouts</param>
+    /// <param name="scaleNow">Whether the current layout is fitted into rect at once too</param>
+    public unsafe void scaleToRect(System.Drawing.RectangleF rect, bool scaleNow)
+    {
+        Module1.objAccess = true;
+        void* helper = obj();
+        Module1.objAccess = false;
+        Module1._scaleToRect((helperBase*)helper, rect, scaleNow);
     }
 
     /// <summary>

@@ -104,6 +104,15 @@ namespace melrito
         /// 10 gives a gap of 20.
         /// </summary>
         private double m_connectedComponentDistance;
+
+        /// <summary>
+        /// Runs the hierarchical layout with this style's parameters.
+        /// </summary>
+        protected override int _layout(CGraph graph) // virtual
+        {
+            Module1.initLayout();
+            return Module1._hierarchical(graph, this);
+        }
     };
 
 }

@@ -73,6 +73,15 @@ public partial class CLabelling : CLayoutStyleBase
         /// Starts false, so mid labels sit beside the edge.
         /// </summary>
         private bool m_midOnEdge;
+
+        /// <summary>
+        /// Runs the labelling layout with this style's parameters.
+        /// </summary>
+        protected override int _layout(CGraph graph) // virtual
+        {
+            Module1.initLayout();
+            return Module1._labelling(graph, this);
+        }
 };
 
 

@@ -21,5 +21,14 @@ public partial class CLabellingAdvanced : CLayoutStyleBase
         /// Starts at 0.0, which is the documented minimum.
         /// </summary>
         private double m_distance;
+
+        /// <summary>
+        /// Runs the advanced labelling layout with this style's parameters.
+        /// </summary>
+        protected override int _layout(CGraph graph) // virtual
+        {
+            Module1.initLayout();
+            return Module1._labellingAdvanced(graph, this);
+        }
 };
 }

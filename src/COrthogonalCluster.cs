@@ -38,5 +38,14 @@ namespace melrito
         /// the value.
         /// </summary>
         private double m_overhang;
+
+        /// <summary>
+        /// Runs the orthogonal cluster layout with this style's parameters.
+        /// </summary>
+        protected override int _layout(CClusterGraph graph) // virtual
+        {
+            Module1.initLayout();
+            return Module1._orthogonalCluster(graph, this);
+        }
 };
 }

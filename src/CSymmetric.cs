@@ -78,5 +78,14 @@ namespace melrito
         /// Starts at Fine (0).
         /// </summary>
         private ETuning m_tuning;
+
+        /// <summary>
+        /// Runs the symmetric layout with this style's parameters.
+        /// </summary>
+        protected override int _layout(CGraph graph) // virtual
+        {
+            Module1.initLayout();
+            return Module1._symmetric(graph, this);
+        }
     };
 }

@@ -162,6 +162,15 @@ namespace melrito
         /// Starts at Source (0), which matches the documented default.
         /// </summary>
         private ERootSelection m_rootSelection;
+
+        /// <summary>
+        /// Runs the tree layout with this style's parameters.
+        /// </summary>
+        protected override int _layout(CGraph graph) // virtual
+        {
+            Module1.initLayout();
+            return Module1._tree(graph, this);
+        }
     };
 
 }

@@ -468,6 +468,18 @@ namespace melrito
 		abstract protected int _layout(CGraph graph); // virtual
 
 		/// <summary>
+		/// Lays out the graph in this style.
+		/// </summary>
+		/// <param name="graph">Graph</param>
+		/// <exception cref="CException">The error code of a failing layout</exception>
+		public void layout(CGraph graph)
+		{
+			int code = _layout(graph);
+			if (code != 0)
+				throw new CException((CException.EErrorCode)code);
+		}
+
+		/// <summary>
 		/// Constructor
 		/// </summary>
 		public CLayoutStyleBase()
@@ -489,6 +501,18 @@ namespace melrito
         /// <param name="graph">Graph</param>
         /// <returns>0 if no error</returns>
 		abstract protected int _layout(CClusterGraph graph);  // virtual
+
+		/// <summary>
+		/// Lays out the graph in this style.
+		/// </summary>
+		/// <param name="graph">Graph</param>
+		/// <exception cref="CException">The error code of a failing layout</exception>
+		public void layout(CClusterGraph graph)
+		{
+			int code = _layout(graph);
+			if (code != 0)
+				throw new CException((CException.EErrorCode)code);
+		}
 
 		/// <summary>
 		/// Constructor

@@ -2,8 +2,6 @@ namespace melrito
 {
     internal static unsafe partial class Module1
     {
-        public static void _scaleToRect(helperBase* helper, System.Drawing.RectangleF rect, bool scaleNow) { }
-        public static int _hierarchical(CGraph graph, CHierarchical style) { return (int)CException.EErrorCode.algorithmFailure; }
         public static int _tree(CGraph graph, CTree style) { return (int)CException.EErrorCode.algorithmFailure; }
         public static int _circular(CGraph graph, CCircular style) { return (int)CException.EErrorCode.algorithmFailure; }
         public static int _symmetric(CGraph graph, CSymmetric style) { return (int)CException.EErrorCode.algorithmFailure; }

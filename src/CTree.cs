@@ -164,6 +164,22 @@ namespace melrito
         private ERootSelection m_rootSelection;
 
         /// <summary>
+        /// Sets the point whose nearest node (by centre) is the root of each tree when RootSelection
+        /// is Coordinates.
+        /// </summary>
+        /// <param name="x">x coordinate</param>
+        /// <param name="y">y coordinate</param>
+        public void setRootCoordinates(double x, double y)
+        {
+            m_rootX = x;
+            m_rootY = y;
+        }
+        /// <summary>
+        /// The point set by setRootCoordinates; starts at 0, 0.
+        /// </summary>
+        internal double m_rootX, m_rootY;
+
+        /// <summary>
         /// Runs the tree layout with this style's parameters.
         /// </summary>
         protected override int _layout(CGraph graph) // virtual

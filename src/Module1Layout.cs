@@ -103,7 +103,7 @@ namespace melrito
         private static void placeComponents(CGraphData g, List<List<int>> parts, double gap)
         {
             double cursor = 0;
-            foreach (List<int> part in parts)
+            foreach (List<int> part in parts.Where(p => p.Count > 0))
             {
                 (double left, double top, double right, double bottom) box = bounds(g, part);
                 double start = cursor;

@@ -2,7 +2,6 @@ namespace melrito
 {
     internal static unsafe partial class Module1
     {
-        public static int _tree(CGraph graph, CTree style) { return (int)CException.EErrorCode.algorithmFailure; }
         public static int _circular(CGraph graph, CCircular style) { return (int)CException.EErrorCode.algorithmFailure; }
         public static int _symmetric(CGraph graph, CSymmetric style) { return (int)CException.EErrorCode.algorithmFailure; }
         public static int _orthogonal(CGraph graph, COrthogonal style, int generalizationDirection) { return (int)CException.EErrorCode.algorithmFailure; }

@@ -8,12 +8,7 @@ public class CircularTests
 {
     static CGraph graph(int nodes, params (int s, int t)[] edges)
     {
-        CGraph g = new CGraph();
-        for (int i = 0; i < nodes; i++)
-            g.createNode(20, 20, 0, 0, "");
-        foreach ((int s, int t) e in edges)
-            g.createEdge(e.s, e.t, CGraph.EEdgeType.other, "");
-        return g;
+        return GraphTests.graph(20, nodes, edges);
     }
 
     static CGraph cycle(int n)

@@ -4,6 +4,19 @@ using Xunit;
 
 public class GraphTests
 {
+    /// <summary>
+    /// A graph of nodes 20 wide and height high at (100 i, 0), joined by edges of type other.
+    /// </summary>
+    internal static CGraph graph(float height, int nodes, params (int s, int t)[] edges)
+    {
+        CGraph g = new CGraph();
+        for (int i = 0; i < nodes; i++)
+            g.createNode(20, height, 100 * i, 0, "n" + i);
+        foreach ((int s, int t) e in edges)
+            g.createEdge(e.s, e.t, CGraph.EEdgeType.other, "");
+        return g;
+    }
+
     [Fact]
     public void nodesAndEdgesReadBack()
     {

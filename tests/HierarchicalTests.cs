@@ -4,16 +4,9 @@ using Xunit;
 
 public class HierarchicalTests
 {
-    internal static CGraph diamond()
+    static CGraph diamond()
     {
-        CGraph g = new CGraph();
-        for (int i = 0; i < 4; i++)
-            g.createNode(20, 10, 0, 0, "n" + i);
-        g.createEdge(0, 1, CGraph.EEdgeType.other, "");
-        g.createEdge(0, 2, CGraph.EEdgeType.other, "");
-        g.createEdge(1, 3, CGraph.EEdgeType.other, "");
-        g.createEdge(2, 3, CGraph.EEdgeType.other, "");
-        return g;
+        return GraphTests.graph(10, 4, (0, 1), (0, 2), (1, 3), (2, 3));
     }
 
     [Fact]
@@ -35,13 +28,7 @@ public class HierarchicalTests
     [Fact]
     public void cyclesLayersAndComponents()
     {
-        CGraph g = new CGraph();
-        for (int i = 0; i < 5; i++)
-            g.createNode(20, 10, 0, 0, "");
-        g.createEdge(0, 1, CGraph.EEdgeType.other, "");
-        g.createEdge(1, 2, CGraph.EEdgeType.other, "");
-        g.createEdge(2, 0, CGraph.EEdgeType.other, "");
-        g.createEdge(3, 4, CGraph.EEdgeType.other, "");
+        CGraph g = GraphTests.graph(10, 5, (0, 1), (1, 2), (2, 0), (3, 4));
         g.setLayerInfo(4, 3);
         CHierarchical style = new CHierarchical { ObjectDistance = 50, LayerDistance = 80, ConnectedComponentDistance = 2 };
         style.layout(g);

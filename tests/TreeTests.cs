@@ -7,12 +7,7 @@ public class TreeTests
 {
     static CGraph graph(int nodes, params (int s, int t)[] edges)
     {
-        CGraph g = new CGraph();
-        for (int i = 0; i < nodes; i++)
-            g.createNode(20, 10, 100 * i, 0, "n" + i);
-        foreach ((int s, int t) e in edges)
-            g.createEdge(e.s, e.t, CGraph.EEdgeType.other, "");
-        return g;
+        return GraphTests.graph(10, nodes, edges);
     }
 
     [Fact]

@@ -20,11 +20,11 @@ namespace melrito
             List<int>[] neighbours = adjacency(count, g.m_edges.Select(e => (e.m_source, e.m_target)));
             Func<int, double> diameter = v => Math.Sqrt(Math.Pow(g.m_nodes[v].m_width, 2) + Math.Pow(g.m_nodes[v].m_height, 2));
             double[] angle = new double[count];
+            int[] degree = neighbours.Select(n => n.Count).ToArray();
             List<List<int>> parts = components(g);
             foreach (List<int> part in parts)
             {
                 // Take off the nodes of degree one again and again: what is left lies on cycles.
-                int[] degree = neighbours.Select(n => n.Count).ToArray();
                 List<int> peeled = part.Where(v => degree[v] <= 1).ToList();
                 HashSet<int> off = new HashSet<int>(peeled);
                 for (int i = 0; i < peeled.Count; i++)
@@ -106,10 +106,17 @@ namespace melrito
                 }
                 double[] x = Enumerable.Range(0, k).Select(i => unit * k / (2 * Math.PI) * Math.Cos(2 * Math.PI * i / k)).ToArray();
                 double[] y = Enumerable.Range(0, k).Select(i => unit * k / (2 * Math.PI) * Math.Sin(2 * Math.PI * i / k)).ToArray();
-                Func<double> stress = () => Enumerable.Range(0, k).Sum(i => Enumerable.Range(i + 1, k - i - 1).Sum(j =>
-                    Math.Pow(Math.Sqrt(Math.Pow(x[i] - x[j], 2) + Math.Pow(y[i] - y[j], 2)) - distance[i, j], 2) / (distance[i, j] * distance[i, j])));
+                Func<int, int, double> length = (i, j) => Math.Sqrt((x[i] - x[j]) * (x[i] - x[j]) + (y[i] - y[j]) * (y[i] - y[j]));
+                Func<double> stress = () =>
+                {
+                    double sum = 0;
+                    for (int i = 0; i < k; i++)
+                        for (int j = i + 1; j < k; j++)
+                            sum += (length(i, j) - distance[i, j]) * (length(i, j) - distance[i, j]) / (distance[i, j] * distance[i, j]);
+                    return sum;
+                };
                 double before = stress();
-                for (int iteration = 0; iteration < (style.Quality > 0 ? style.Quality : Math.Max(50, 5 * k)) && before > 0; iteration++)
+                for (int iteration = 0; iteration < (style.Quality > 0 ? style.Quality : Math.Min(200, 30 + k)) && before > 0; iteration++)
                 {
                     // Each node in turn moves to the minimum of the stress's majorant with the others fixed.
                     for (int i = 0; i < k; i++)
@@ -119,10 +126,10 @@ namespace melrito
                         {
                             if (j == i)
                                 continue;
-                            double w = 1 / (distance[i, j] * distance[i, j]), length = Math.Sqrt(Math.Pow(x[i] - x[j], 2) + Math.Pow(y[i] - y[j], 2));
+                            double w = 1 / (distance[i, j] * distance[i, j]), apart = length(i, j);
                             weights += w;
-                            nx += w * (x[j] + (length > 0 ? distance[i, j] * (x[i] - x[j]) / length : 0));
-                            ny += w * (y[j] + (length > 0 ? distance[i, j] * (y[i] - y[j]) / length : 0));
+                            nx += w * (x[j] + (apart > 0 ? distance[i, j] * (x[i] - x[j]) / apart : 0));
+                            ny += w * (y[j] + (apart > 0 ? distance[i, j] * (y[i] - y[j]) / apart : 0));
                         }
                         (x[i], y[i]) = (nx / weights, ny / weights);
                     }

@@ -18,10 +18,11 @@ namespace melrito
             CGraphData g = store(graph);
             List<(int s, int t)> edges = g.m_edges.Select(e => (e.m_source, e.m_target)).ToList();
             int[] layer = layering(g.m_nodes.Count, edges, g.m_nodes.Select(n => style.RespectLayer ? n.m_layer : -1).ToArray());
+            List<int>[] neighbours = adjacency(g.m_nodes.Count, edges);
             List<List<int>> parts = components(g);
             foreach (List<int> part in parts)
             {
-                List<List<int>> rows = ordering(part, layer, adjacency(g.m_nodes.Count, edges), 4);
+                List<List<int>> rows = ordering(part, layer, neighbours, 4);
                 for (int k = 0; k < rows.Count; k++)
                     for (int i = 0; i < rows[k].Count; i++)
                     {

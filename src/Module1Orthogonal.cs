@@ -24,9 +24,10 @@ namespace melrito
                 : g.m_edges.Where(e => e.m_type == CGraph.EEdgeType.generalization).Select(e => (e.m_target, e.m_source)).ToList();
             int[] layer = layering(count, layered, Enumerable.Repeat(-1, count).ToArray());
             bool rowsAcross = generalizationDirection < (int)COrthogonalUML.EDirection.East;
+            List<int>[] neighbours = adjacency(count, edges);
             List<List<int>> parts = components(g);
             foreach (List<int> part in parts)
-                grid(ordering(part, layer, adjacency(count, edges), style.QualityCrossMin > 0 ? style.QualityCrossMin : Math.Min(20, 2 + count / 5)),
+                grid(ordering(part, layer, neighbours, style.QualityCrossMin > 0 ? style.QualityCrossMin : Math.Min(20, 2 + count / 5)),
                     v => rowsAcross ? g.m_nodes[v].m_width : g.m_nodes[v].m_height, v => rowsAcross ? g.m_nodes[v].m_height : g.m_nodes[v].m_width,
                     style.Distance, (v, across, along) => (g.m_nodes[v].m_x, g.m_nodes[v].m_y) =
                         generalizationDirection == (int)COrthogonalUML.EDirection.South ? (across, -along)

@@ -6,14 +6,9 @@ using Xunit;
 
 public class CircularTests
 {
-    static CGraph graph(int nodes, params (int s, int t)[] edges)
-    {
-        return GraphTests.graph(20, nodes, edges);
-    }
-
     static CGraph cycle(int n)
     {
-        return graph(n, Enumerable.Range(0, n).Select(i => (i, (i + 1) % n)).ToArray());
+        return GraphTests.graph(20, n, Enumerable.Range(0, n).Select(i => (i, (i + 1) % n)).ToArray());
     }
 
     static double distance(PointF a, PointF b)
@@ -47,7 +42,7 @@ public class CircularTests
     [Fact]
     public void treesGoOnOuterCircles()
     {
-        CGraph g = graph(5, (0, 1), (1, 2), (2, 0), (2, 3), (3, 4));
+        CGraph g = GraphTests.graph(20, 5, (0, 1), (1, 2), (2, 0), (2, 3), (3, 4));
         CCircular style = new CCircular { ObjectDistance = 10, LayerDistance = 30, CircleDistance = 1 };
         style.layout(g);
         PointF c = centre(g, 0, 1, 2);
@@ -57,7 +52,7 @@ public class CircularTests
         style.layout(g);
         Assert.True(distance(centre(g, 0, 1, 2), g.position(3)) > tail + 20);
 
-        CGraph star = graph(5, (0, 1), (2, 0), (0, 3), (0, 4));
+        CGraph star = GraphTests.graph(20, 5, (0, 1), (2, 0), (0, 3), (0, 4));
         style.layout(star);
         PointF hub = centre(star, 1, 2, 3, 4);
         Assert.Equal(0, distance(hub, star.position(0)), 2);
@@ -71,7 +66,7 @@ public class CircularTests
         new CSymmetric().layout(g);
         assertRegularCycle(g, 6, distance(g.position(0), g.position(1)), 0.5);
 
-        CGraph two = graph(4, (0, 1), (2, 3));
+        CGraph two = GraphTests.graph(20, 4, (0, 1), (2, 3));
         new CSymmetric { ConnectedComponentDistance = 2, Tuning = CSymmetric.ETuning.Coarse }.layout(two);
         Assert.Equal(80, Math.Min(two.nodeGeometry(2).Left, two.nodeGeometry(3).Left) - Math.Max(two.nodeGeometry(0).Right, two.nodeGeometry(1).Right), 2);
         Assert.Equal(40, distance(two.position(0), two.position(1)), 1);

@@ -5,15 +5,10 @@ using Xunit;
 
 public class TreeTests
 {
-    static CGraph graph(int nodes, params (int s, int t)[] edges)
-    {
-        return GraphTests.graph(10, nodes, edges);
-    }
-
     [Fact]
     public void parentsAreCentredOverTheirChildren()
     {
-        CGraph g = graph(5, (0, 1), (0, 2), (0, 3), (1, 4));
+        CGraph g = GraphTests.graph(10, 5, (0, 1), (0, 2), (0, 3), (1, 4));
         new CTree { SiblingDistance = 5, SubtreeDistance = 15, LevelDistance = 30 }.layout(g);
         Assert.Equal(40f, g.yPos(1) - g.yPos(0));
         Assert.Equal(g.yPos(1), g.yPos(3));
@@ -26,7 +21,7 @@ public class TreeTests
     [Fact]
     public void rootSelectionDirectionAndForests()
     {
-        CGraph g = graph(5, (0, 1), (0, 2), (3, 4));
+        CGraph g = GraphTests.graph(10, 5, (0, 1), (0, 2), (3, 4));
         CTree style = new CTree { SiblingDistance = 5, SubtreeDistance = 15, LevelDistance = 30, RootSelection = CTree.ERootSelection.Sink };
         style.layout(g);
         Assert.True(g.yPos(1) < g.yPos(0) && g.yPos(0) < g.yPos(2));
@@ -47,7 +42,7 @@ public class TreeTests
     [Fact]
     public void orthogonalStyleAlternatesWithOneBendAnEdge()
     {
-        CGraph g = graph(4, (0, 1), (0, 2), (0, 3));
+        CGraph g = GraphTests.graph(10, 4, (0, 1), (0, 2), (0, 3));
         new CTree { SiblingDistance = 5, LevelDistance = 30, OrthogonalLayoutStyle = true }.layout(g);
         Assert.Equal(30f, g.nodeGeometry(1).Left - g.xPos(0));
         Assert.Equal(30f, g.xPos(0) - g.nodeGeometry(2).Right);
@@ -62,8 +57,8 @@ public class TreeTests
     [Fact]
     public void cyclesAndSelfLoopsAreNoTrees()
     {
-        CGraph cycle = graph(3, (0, 1), (1, 2), (2, 0));
-        CGraph loop = graph(2, (0, 1), (1, 1));
+        CGraph cycle = GraphTests.graph(10, 3, (0, 1), (1, 2), (2, 0));
+        CGraph loop = GraphTests.graph(10, 2, (0, 1), (1, 1));
         Assert.Equal(CException.EErrorCode.noTree, Assert.Throws<CException>(() => new CTree().layout(cycle)).errorCode());
         Assert.Equal(CException.EErrorCode.noTree, Assert.Throws<CException>(() => new CTree().layout(loop)).errorCode());
         Assert.Equal(100f, loop.xPos(1));

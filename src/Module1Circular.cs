@@ -21,7 +21,7 @@ namespace melrito
             Func<int, double> diameter = v => Math.Sqrt(Math.Pow(g.m_nodes[v].m_width, 2) + Math.Pow(g.m_nodes[v].m_height, 2));
             double[] angle = new double[count];
             int[] degree = neighbours.Select(n => n.Count).ToArray();
-            List<List<int>> parts = components(g);
+            List<List<int>> parts = components(neighbours);
             foreach (List<int> part in parts)
             {
                 // Take off the nodes of degree one again and again: what is left lies on cycles.
@@ -85,7 +85,7 @@ namespace melrito
             double unit = count == 0 ? 1 : Math.Max(1, 2 * g.m_nodes.Average(n => Math.Max(n.m_width, n.m_height)));
             double tolerance = style.Tuning == CSymmetric.ETuning.Fine ? 1e-4 : style.Tuning == CSymmetric.ETuning.Standard ? 1e-3 : 1e-2;
             List<int>[] neighbours = adjacency(count, g.m_edges.Select(e => (e.m_source, e.m_target)));
-            List<List<int>> parts = components(g);
+            List<List<int>> parts = components(neighbours);
             foreach (List<int> part in parts.Select(p => depthFirst(p[0], neighbours, w => true)))
             {
                 int k = part.Count;

@@ -19,7 +19,7 @@ namespace melrito
             List<(int s, int t)> edges = g.m_edges.Select(e => (e.m_source, e.m_target)).ToList();
             int[] layer = layering(g.m_nodes.Count, edges, g.m_nodes.Select(n => style.RespectLayer ? n.m_layer : -1).ToArray());
             List<int>[] neighbours = adjacency(g.m_nodes.Count, edges);
-            List<List<int>> parts = components(g);
+            List<List<int>> parts = components(neighbours);
             foreach (List<int> part in parts)
             {
                 List<List<int>> rows = ordering(part, layer, neighbours, 4);
@@ -133,10 +133,9 @@ namespace melrito
         /// <summary>
         /// Connected components, each in breadth-first order from its lowest node index.
         /// </summary>
-        private static List<List<int>> components(CGraphData g)
+        private static List<List<int>> components(List<int>[] neighbours)
         {
-            List<int>[] neighbours = adjacency(g.m_nodes.Count, g.m_edges.Select(e => (e.m_source, e.m_target)));
-            bool[] seen = new bool[g.m_nodes.Count];
+            bool[] seen = new bool[neighbours.Length];
             List<List<int>> parts = new List<List<int>>();
             for (int start = 0; start < seen.Length; start++)
             {

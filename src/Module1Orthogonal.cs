@@ -25,7 +25,7 @@ namespace melrito
             int[] layer = layering(count, layered, Enumerable.Repeat(-1, count).ToArray());
             bool rowsAcross = generalizationDirection < (int)COrthogonalUML.EDirection.East;
             List<int>[] neighbours = adjacency(count, edges);
-            List<List<int>> parts = components(g);
+            List<List<int>> parts = components(neighbours);
             foreach (List<int> part in parts)
                 grid(ordering(part, layer, neighbours, style.QualityCrossMin > 0 ? style.QualityCrossMin : Math.Min(20, 2 + count / 5)),
                     v => rowsAcross ? g.m_nodes[v].m_width : g.m_nodes[v].m_height, v => rowsAcross ? g.m_nodes[v].m_height : g.m_nodes[v].m_width,

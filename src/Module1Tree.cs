@@ -17,7 +17,8 @@ namespace melrito
         {
             CGraphData g = store(graph);
             int count = g.m_nodes.Count;
-            List<List<int>> trees = components(g);
+            List<int>[] neighbours = adjacency(count, g.m_edges.Select(e => (e.m_source, e.m_target)));
+            List<List<int>> trees = components(neighbours);
             int[] treeOf = new int[count], edgesOf = new int[trees.Count];
             for (int i = 0; i < trees.Count; i++)
                 trees[i].ForEach(v => treeOf[v] = i);
@@ -25,7 +26,6 @@ namespace melrito
             if (Enumerable.Range(0, trees.Count).Any(i => edgesOf[i] != trees[i].Count - 1))
                 return (int)CException.EErrorCode.noTree;
 
-            List<int>[] neighbours = adjacency(count, g.m_edges.Select(e => (e.m_source, e.m_target)));
             List<int>[] children = new List<int>[count];
             int[] depth = new int[count], incoming = new int[count], outgoing = new int[count];
             bool[] seen = new bool[count];

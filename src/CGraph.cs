@@ -377,6 +377,9 @@ public partial class CGraph
         Module1.objAccess = false;
         // The result is not inspected, so this method always returns true.
         Module1._writeXML(((helperBase*)graphHelper)->m_graph, fileNameLocal, delimiterLocal, offsetLocal);
+        Module1.delete((void*)fileNameLocal);
+        Module1.delete((void*)delimiterLocal);
+        Module1.delete((void*)offsetLocal);
         return true;
     }
 
@@ -485,6 +488,7 @@ public partial class CGraph
             Module1.objAccess = false;
             Module1._writeGML(((helperBase*)graphHelper)->m_graph, fileNameLocal);
         }
+        Module1.delete((void*)fileNameLocal);
         // Always returns true. Any failure inside the native writer is not reported here.
         return true;
     }

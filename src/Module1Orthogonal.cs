@@ -117,15 +117,17 @@ namespace melrito
             CNodeData s = g.m_nodes[e.m_source], t = g.m_nodes[e.m_target];
             double gapY = Math.Abs(t.m_y - s.m_y) - (s.m_height + t.m_height) / 2, gapX = Math.Abs(t.m_x - s.m_x) - (s.m_width + t.m_width) / 2;
             double top = Math.Min(s.m_y - s.m_height / 2, t.m_y - t.m_height / 2) - overhang;
+            double middleY = (s.m_y + t.m_y) / 2 + (s.m_height - t.m_height) / 4 * Math.Sign(t.m_y - s.m_y);
+            double middleX = (s.m_x + t.m_x) / 2 + (s.m_width - t.m_width) / 4 * Math.Sign(t.m_x - s.m_x);
             e.m_bends.Clear();
             if (s == t)
                 e.m_bends.AddRange(new[] { (s.m_x, top), (s.m_x + s.m_width / 2 + overhang, top), (s.m_x + s.m_width / 2 + overhang, s.m_y) });
             else if (s.m_x == t.m_x || s.m_y == t.m_y)
                 return;
             else if (gapY >= 2 * overhang)
-                e.m_bends.AddRange(new[] { (s.m_x, (s.m_y + t.m_y) / 2 + (s.m_height - t.m_height) / 4 * Math.Sign(t.m_y - s.m_y)), (t.m_x, (s.m_y + t.m_y) / 2 + (s.m_height - t.m_height) / 4 * Math.Sign(t.m_y - s.m_y)) });
+                e.m_bends.AddRange(new[] { (s.m_x, middleY), (t.m_x, middleY) });
             else if (gapX >= 2 * overhang)
-                e.m_bends.AddRange(new[] { ((s.m_x + t.m_x) / 2 + (s.m_width - t.m_width) / 4 * Math.Sign(t.m_x - s.m_x), s.m_y), ((s.m_x + t.m_x) / 2 + (s.m_width - t.m_width) / 4 * Math.Sign(t.m_x - s.m_x), t.m_y) });
+                e.m_bends.AddRange(new[] { (middleX, s.m_y), (middleX, t.m_y) });
             else
                 e.m_bends.AddRange(new[] { (s.m_x, top), (t.m_x, top) });
         }

@@ -82,7 +82,7 @@ public partial class CGraph
         // Allocates 568 bytes of native memory for the helper. The size must match what
         // constructHelperUML expects.
         helperUML* memory = (helperUML*)Module1.@new(568u);
-        bool _ok = false;
+        bool constructed = false;
         helperUML* helper;
         try
         {
@@ -91,24 +91,24 @@ public partial class CGraph
             if (memory != null)
             {
                 helper = Module1.constructHelperUML(memory);
-                _ok = true;
+                constructed = true;
             }
             else
             {
                 helper = null;
-                _ok = true;
+                constructed = true;
             }
         }
         finally
         {
             // The memory is freed only if constructHelperUML threw. After a successful
             // construction, the helper owns the memory.
-            if (!_ok)
+            if (!constructed)
             {
-                Module1.delete((void*)memory);
+                Module1.delete(memory);
             }
         }
-        m_obj = (void*)helper;
+        m_obj = helper;
     }
 
     /// <summary>
@@ -123,16 +123,13 @@ public partial class CGraph
     public unsafe CNodeIndex createNode(float width, float height, float xpos, float ypos, 
         string label)
     {
-        void* localLookup;
-        CNodeIndex retRTReturn;
         Module1.objAccess = true;
-        localLookup = obj();
+        void* helper = obj();
         Module1.objAccess = false;
         // The native call takes the position before the size, which is the reverse of this
         // method's parameter order.
-        retRTReturn = new CNodeIndex(Module1.createNode((helperBase*)localLookup, xpos, ypos, width, 
+        return new CNodeIndex(Module1.createNode((helperBase*)helper, xpos, ypos, width, 
             height, label));
-        return retRTReturn;
     }
 
     /// <summary>
@@ -147,22 +144,13 @@ public partial class CGraph
     public unsafe CEdgeIndex createEdge(CNodeIndex ni, CNodeIndex nj, CGraph.EEdgeType type,
         string label)
     {
-        void* localLookup;
-        CNodeIndex local;
-        CNodeIndex local_2;
-        CEdgeIndex retRTReturn;
-        // Copies of the index arguments are made before converting them to int for the native
-        // call.
-        local_2 = nj;
-        local = ni;
         Module1.objAccess = true;
-        localLookup = obj();
+        void* helper = obj();
         Module1.objAccess = false;
         // No range check is made on ni or nj here, unlike the getters. Repeating the same pair
         // adds another edge rather than replacing the first.
-        retRTReturn = new CEdgeIndex(Module1.createEdge((helperBase*)localLookup, (int)local, (int)local_2, 
+        return new CEdgeIndex(Module1.createEdge((helperBase*)helper, ni, nj, 
             type, label));
-        return retRTReturn;
     }
 
     /// <summary>
@@ -172,10 +160,8 @@ public partial class CGraph
     /// <returns>Node position</returns>
     public System.Drawing.PointF position(CNodeIndex ni)
     {
-        CNodeIndex i = ni;
-        CNodeIndex j = ni;
         // Each call checks the index again, so an invalid node throws wrongIndex from xPos.
-        return new System.Drawing.PointF(xPos(i), yPos(j));
+        return new System.Drawing.PointF(xPos(ni), yPos(ni));
     }
 
     /// <summary>
@@ -185,15 +171,11 @@ public partial class CGraph
     /// <returns>Node rectangle</returns>
     public System.Drawing.RectangleF nodeGeometry(CNodeIndex ni)
     {
-        CNodeIndex i = ni;
-        float wh = width(i);
-        CNodeIndex j = ni;
-        float hh = height(j);
-        CNodeIndex k = ni;
-        CNodeIndex l = ni;
+        float nodeWidth = width(ni);
+        float nodeHeight = height(ni);
         // The position is the node's centre, so the rectangle is shifted by half its size. For
         // example, centre (50,40) with size 20x10 gives the rectangle (40,35,20,10).
-        return new System.Drawing.RectangleF(xPos(k) - wh * 0.5f, yPos(l) - hh * 0.5f, wh, hh);
+        return new System.Drawing.RectangleF(xPos(ni) - nodeWidth * 0.5f, yPos(ni) - nodeHeight * 0.5f, nodeWidth, nodeHeight);
     }
 
     /// <summary>
@@ -334,10 +316,9 @@ public partial class CGraph
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     public unsafe bool readXML(string FileName)
     {
-        bool retAPIReturn;
         // Converts the file name to a native ANSI buffer, which is released with Module1.delete
         // before returning.
-        sbyte* _FileName = Module1.stringToAnsi(FileName);
+        sbyte* fileNameLocal = Module1.stringToAnsi(FileName);
         Module1.objAccess = true;
         void* modeHelper = obj();
         Module1.objAccess = false;
@@ -348,13 +329,9 @@ public partial class CGraph
         Module1.objAccess = false;
         // The native reader takes the mode before the file name. _readGML in the non-UML branch
         // uses the same order.
-        retAPIReturn = Module1._readXML(((helperBase*)graphHelper)->m_graph, mode, _FileName);
-        if (retAPIReturn)
-        {
-            Module1.objAccess = false;
-        }
-        Module1.delete((void*)_FileName);
-        return retAPIReturn;
+        bool read = Module1._readXML(((helperBase*)graphHelper)->m_graph, mode, fileNameLocal);
+        Module1.delete(fileNameLocal);
+        return read;
     }
 
     /// <summary>
@@ -366,20 +343,17 @@ public partial class CGraph
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     public unsafe bool writeXML(string fileName, string delimiter, string offset)
     {
-        sbyte* fileNameLocal;
-        sbyte* delimiterLocal;
-        sbyte* offsetLocal;
-        fileNameLocal = Module1.stringToAnsi(fileName);
-        delimiterLocal = Module1.stringToAnsi(delimiter);
-        offsetLocal = Module1.stringToAnsi(offset);
+        sbyte* fileNameLocal = Module1.stringToAnsi(fileName);
+        sbyte* delimiterLocal = Module1.stringToAnsi(delimiter);
+        sbyte* offsetLocal = Module1.stringToAnsi(offset);
         Module1.objAccess = true;
         void* graphHelper = obj();
         Module1.objAccess = false;
         // The result is not inspected, so this method always returns true.
         Module1._writeXML(((helperBase*)graphHelper)->m_graph, fileNameLocal, delimiterLocal, offsetLocal);
-        Module1.delete((void*)fileNameLocal);
-        Module1.delete((void*)delimiterLocal);
-        Module1.delete((void*)offsetLocal);
+        Module1.delete(fileNameLocal);
+        Module1.delete(delimiterLocal);
+        Module1.delete(offsetLocal);
         return true;
     }
 
@@ -392,7 +366,7 @@ public partial class CGraph
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     public unsafe bool readGML(string fileName)
     {
-        bool retAPIReturn;
+        bool read;
         sbyte* fileNameLocal = Module1.stringToAnsi(fileName);
         Module1.objAccess = true;
         void* typeHelper = obj();
@@ -418,7 +392,7 @@ public partial class CGraph
                 Module1.objAccess = false;
                 if (((helperBase*)uml)->m_wrapClass == /*e_UMLWrapClass*/2)
                 {
-                    retAPIReturn = Module1._readGML(((helperBase*)uml)->m_graph, fileNameLocal, wrapUupOwner, mode);
+                    read = Module1._readGML(((helperBase*)uml)->m_graph, fileNameLocal, wrapUupOwner, mode);
                 }
                 else
                 {
@@ -437,20 +411,16 @@ public partial class CGraph
             Module1.objAccess = true;
             void* modeHelper = obj();
             Module1.objAccess = false;
-            int mode_4 = ((helperBase*)modeHelper)->m_mode;
+            int mode = ((helperBase*)modeHelper)->m_mode;
             Module1.objAccess = true;
             void* graphHelper = obj();
             Module1.objAccess = false;
-            retAPIReturn = Module1._readGML(((helperBase*)graphHelper)->m_graph, mode_4, fileNameLocal);
-        }
-        if (retAPIReturn)
-        {
-            Module1.objAccess = false;
+            read = Module1._readGML(((helperBase*)graphHelper)->m_graph, mode, fileNameLocal);
         }
         // Freed on every path that returns normally. The invalidGraphType throws exit before this
         // point.
-        Module1.delete((void*)fileNameLocal);
-        return retAPIReturn;
+        Module1.delete(fileNameLocal);
+        return read;
     }
 
     /// <summary>
@@ -488,7 +458,7 @@ public partial class CGraph
             Module1.objAccess = false;
             Module1._writeGML(((helperBase*)graphHelper)->m_graph, fileNameLocal);
         }
-        Module1.delete((void*)fileNameLocal);
+        Module1.delete(fileNameLocal);
         // Always returns true. Any failure inside the native writer is not reported here.
         return true;
     }
@@ -566,7 +536,6 @@ public partial class CGraph
     {
         // Forwards to the overload with true as the second argument.
         scaleToRect(rect, true);
-        return;
     }
 
     /// <summary>
@@ -605,7 +574,6 @@ public partial class CGraph
         {
             throw new CException(CException.EErrorCode.wrongIndex);
         }
-        return;
     }
 };
 

@@ -153,9 +153,9 @@ namespace melrito
         public static helperBase* helper(CGraph graph)
         {
             objAccess = true;
-            void* localLookup = System.Runtime.CompilerServices.Unsafe.As<HGraph>(graph).obj();
+            void* obj = System.Runtime.CompilerServices.Unsafe.As<HGraph>(graph).obj();
             objAccess = false;
-            return (helperBase*)localLookup;
+            return (helperBase*)obj;
         }
 
         public static CGraphData store(CGraph graph)

@@ -16,16 +16,10 @@ public class CClusterGraph : CGraph
         /// <returns>Index of the new cluster</returns>
         public unsafe CClusterIndex createCluster(CClusterIndex parent, CNodeIndex[] nodeList)
         {
-            void* _obj_1;
-            CClusterIndex result_1;
-            CClusterIndex result;
             // Reads m_obj directly, without the objAccess gate that the CGraph methods use.
-            _obj_1 = m_obj;
-            result_1 = parent;
             // The node array is passed through without checks. The parent is passed as a plain
             // integer, with 0 meaning the root.
-            result = new CClusterIndex(Module1.createCluster(_obj_1, (int)result_1, nodeList));
-            return result;
+            return new CClusterIndex(Module1.createCluster(m_obj, parent, nodeList));
         }
 
         /// <summary>
@@ -35,10 +29,8 @@ public class CClusterGraph : CGraph
         /// <returns>Index of the new cluster</returns>
         public CClusterIndex createCluster(CNodeIndex[] nodeList)
         {
-            CClusterIndex localRootCluster;
             // New clusters made by this overload always hang under cluster 0.
-            localRootCluster = RootCluster;
-            return createCluster(localRootCluster, nodeList);
+            return createCluster(RootCluster, nodeList);
         }
 
         /// <summary>

@@ -79,7 +79,7 @@ namespace melrito
         /// <summary>
         /// Runs the circular layout with this style's parameters.
         /// </summary>
-        protected override int _layout(CGraph graph) // virtual
+        protected override int _layout(CGraph graph)
         {
             Module1.initLayout();
             return Module1._circular(graph, this);
@@ -162,7 +162,7 @@ namespace melrito
             /// <summary>
             /// Runs the orthogonal layout with this style's parameters.
             /// </summary>
-            protected override int _layout(CGraph graph) // virtual
+            protected override int _layout(CGraph graph)
             {
                 Module1.initLayout();
                 return Module1._orthogonal(graph, this, -1);

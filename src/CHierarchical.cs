@@ -108,7 +108,7 @@ namespace melrito
         /// <summary>
         /// Runs the hierarchical layout with this style's parameters.
         /// </summary>
-        protected override int _layout(CGraph graph) // virtual
+        protected override int _layout(CGraph graph)
         {
             Module1.initLayout();
             return Module1._hierarchical(graph, this);

@@ -77,7 +77,7 @@ public partial class CLabelling : CLayoutStyleBase
         /// <summary>
         /// Runs the labelling layout with this style's parameters.
         /// </summary>
-        protected override int _layout(CGraph graph) // virtual
+        protected override int _layout(CGraph graph)
         {
             Module1.initLayout();
             return Module1._labelling(graph, this);

@@ -25,7 +25,7 @@ public partial class CLabellingAdvanced : CLayoutStyleBase
         /// <summary>
         /// Runs the advanced labelling layout with this style's parameters.
         /// </summary>
-        protected override int _layout(CGraph graph) // virtual
+        protected override int _layout(CGraph graph)
         {
             Module1.initLayout();
             return Module1._labellingAdvanced(graph, this);

@@ -42,7 +42,7 @@ namespace melrito
         /// <summary>
         /// Runs the orthogonal cluster layout with this style's parameters.
         /// </summary>
-        protected override int _layout(CClusterGraph graph) // virtual
+        protected override int _layout(CClusterGraph graph)
         {
             Module1.initLayout();
             return Module1._orthogonalCluster(graph, this);

@@ -50,7 +50,7 @@ namespace melrito
         /// Sealed so that subclasses cannot bypass passing the generalization direction. initLayout
         /// runs first, before every _orthogonal call.
         /// </summary>
-        sealed protected override int _layout(CGraph graph) // virtual
+        sealed protected override int _layout(CGraph graph)
         {
             Module1.initLayout();
             // The enum is passed as its raw integer, so North=0 through West=3 must keep their

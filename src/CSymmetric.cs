@@ -82,7 +82,7 @@ namespace melrito
         /// <summary>
         /// Runs the symmetric layout with this style's parameters.
         /// </summary>
-        protected override int _layout(CGraph graph) // virtual
+        protected override int _layout(CGraph graph)
         {
             Module1.initLayout();
             return Module1._symmetric(graph, this);

@@ -182,7 +182,7 @@ namespace melrito
         /// <summary>
         /// Runs the tree layout with this style's parameters.
         /// </summary>
-        protected override int _layout(CGraph graph) // virtual
+        protected override int _layout(CGraph graph)
         {
             Module1.initLayout();
             return Module1._tree(graph, this);

@@ -465,7 +465,7 @@ namespace melrito
 		/// </summary>
 		/// <param name="graph">Graph</param>
 		/// <returns>0 if no error</returns>
-		abstract protected int _layout(CGraph graph); // virtual
+		abstract protected int _layout(CGraph graph);
 
 		/// <summary>
 		/// Lays out the graph in this style.
@@ -500,7 +500,7 @@ namespace melrito
         /// </summary>
         /// <param name="graph">Graph</param>
         /// <returns>0 if no error</returns>
-		abstract protected int _layout(CClusterGraph graph);  // virtual
+		abstract protected int _layout(CClusterGraph graph);
 
 		/// <summary>
 		/// Lays out the graph in this style.
